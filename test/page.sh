@@ -21,6 +21,15 @@ check "JobID shown encoded" "save this Job( <font color=green><b>JobID:&lt;b&gt;
 page=$(curl -s "${url}7")
 check "empty ID" '>Please Enter User ID</span>' "$(save '')"
 check "ID not starting with JS" '>Invalid User ID</span>' "$(save XY001)"
+check "job saved" '>Job Saved Successfully</span>' "$(save JS001)"
+check "job saved twice" '>You Have Already Saved This Job</span>' "$(save JS001)"
+answer=$(save JS404)
+check "unregistered ID" '>You Are Not Registered With Us</span>' "$answer"
+check "registration link" '>Click Here For Registration</a>' "$answer"
+check "link to registration" 'Location: /CandidateReg.aspx' \
+    "$(post "$answer" -i -d __EVENTTARGET=LinkButton1 -d __EVENTARGUMENT=)"
+pkill -g $run -f SqlServer.exe
+check "database stopped" 'font-weight:normal;">Snix_' "$(save JS001)"
 
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
