@@ -28,6 +28,7 @@ check "unregistered ID" '>You Are Not Registered With Us</span>' "$answer"
 check "registration link" '>Click Here For Registration</a>' "$answer"
 check "link to registration" 'Location: /CandidateReg.aspx' \
     "$(post "$answer" -i -d __EVENTTARGET=LinkButton1 -d __EVENTARGUMENT=)"
+check "hint script" 'function showhint(' "$(curl -s http://127.0.0.1:8080/jsclass/JobUpload.js)"
 pkill -g $run -f SqlServer.exe
 check "database stopped" 'font-weight:normal;">Snix_' "$(save JS001)"
 
