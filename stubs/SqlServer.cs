@@ -56,9 +56,9 @@ class SqlServer
     {
         MemoryStream message = new MemoryStream();
         byte[] header = new byte[8];
+        type = 0;
         do
         {
-            type = 0;
             if (!Fill(stream, header)) return null;
             type = header[0];
             byte[] payload = new byte[(header[2] << 8 | header[3]) - 8];
@@ -77,19 +77,17 @@ class SqlServer
 
     static void Send(Stream stream, byte[] data)
     {
-        for (int at = 0; ; at += 4088)
+        for (int at = 0, n; at < data.Length; at += n)
         {
-            int n = Math.Min(4088, data.Length - at);
-            bool last = at + n == data.Length;
+            n = Math.Min(4088, data.Length - at);
             byte[] packet = new byte[n + 8];
             packet[0] = 4;
-            packet[1] = (byte)(last ? 1 : 0);
+            packet[1] = (byte)(at + n == data.Length ? 1 : 0);
             packet[2] = (byte)((n + 8) >> 8);
             packet[3] = (byte)(n + 8);
             packet[6] = 1;
             Array.Copy(data, at, packet, 8, n);
             stream.Write(packet, 0, packet.Length);
-            if (last) return;
         }
     }
 
@@ -127,12 +125,10 @@ class SqlServer
         lock (db)
             using (SqliteDataReader reader = command.ExecuteReader())
             {
-                if (reader.FieldCount == 0)
+                if (reader.FieldCount > 0) // COLMETADATA
                 {
-                    Done(w, reader.RecordsAffected);
-                    return reply.ToArray();
+                    w.Write((byte)0x81); w.Write((ushort)reader.FieldCount);
                 }
-                w.Write((byte)0x81); w.Write((ushort)reader.FieldCount); // COLMETADATA
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
                     w.Write(0); w.Write((ushort)1); w.Write((byte)0xE7); w.Write((ushort)8000);
@@ -151,7 +147,7 @@ class SqlServer
                             w.Write((ushort)value.Length); w.Write(value);
                         }
                 }
-                Done(w, rows);
+                Done(w, reader.FieldCount == 0 ? reader.RecordsAffected : rows);
             }
         return reply.ToArray();
     }
