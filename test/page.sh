@@ -12,7 +12,7 @@ check() { # name, text expected, answer
 }
 field() { sed -n "s/.*id=\"$1\" value=\"\([^\"]*\)\".*/\1/p" <<< "$2"; }
 post() { # answer whose state is sent back, then curl's form fields
-    curl -s "${url}7" --data-urlencode "__VIEWSTATE=$(field __VIEWSTATE "$1")" \
+    curl -s "${url}${job:-7}" --data-urlencode "__VIEWSTATE=$(field __VIEWSTATE "$1")" \
         --data-urlencode "__EVENTVALIDATION=$(field __EVENTVALIDATION "$1")" "${@:2}"
 }
 save() { post "$page" --data-urlencode "txtCandidate=$1" -d btnAdminLogin.x=5 -d btnAdminLogin.y=5; }
@@ -23,6 +23,7 @@ check "empty ID" '>Please Enter User ID</span>' "$(save '')"
 check "ID not starting with JS" '>Invalid User ID</span>' "$(save XY001)"
 check "job saved" '>Job Saved Successfully</span>' "$(save JS001)"
 check "job saved twice" '>You Have Already Saved This Job</span>' "$(save JS001)"
+check "another job saved" '>Job Saved Successfully</span>' "$(job=8 save JS001)"
 answer=$(save JS404)
 check "unregistered ID" '>You Are Not Registered With Us</span>' "$answer"
 check "registration link" '>Click Here For Registration</a>' "$answer"
