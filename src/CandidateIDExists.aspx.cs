@@ -34,8 +34,7 @@ public partial class CandidateIDExists : System.Web.UI.Page
                     myconnection.Open();
                     string saveid = "select ID from JobMaster where ID=@CanID";
                     string saved = "select JobID from SaveSearchedJob where JobID=@JobID and CanID in(select ID from JobMaster where ID=@CanID)";
-                    System.Data.SqlClient.SqlCommand mycommand = null;
-                    mycommand = new System.Data.SqlClient.SqlCommand(saved, myconnection);
+                    System.Data.SqlClient.SqlCommand mycommand = new System.Data.SqlClient.SqlCommand(saved, myconnection);
                     mycommand.Parameters.AddWithValue("@CanID", txtCandidate.Text.Trim());
                     mycommand.Parameters.AddWithValue("@JobID", Request.QueryString["JobID"].ToString());
                     string checkIfSaved = Convert.ToString(mycommand.ExecuteScalar());
