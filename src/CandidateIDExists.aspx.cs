@@ -24,8 +24,8 @@ public partial class CandidateIDExists : System.Web.UI.Page
     {
         if (txtCandidate.Text != "")
         {
-            string Cando = txtCandidate.Text.Length >= 2 ? txtCandidate.Text.Substring(0, 2) : txtCandidate.Text;
-            if (Cando == "JS")
+            string idPrefix = txtCandidate.Text.Length >= 2 ? txtCandidate.Text.Substring(0, 2) : txtCandidate.Text;
+            if (idPrefix == "JS")
             {
                 string strConn = WRLJOB.GlobalConnection.common();
                 System.Data.SqlClient.SqlConnection myconnection = new System.Data.SqlClient.SqlConnection(strConn);
