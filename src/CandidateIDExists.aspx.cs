@@ -54,8 +54,8 @@ public partial class CandidateIDExists : System.Web.UI.Page
                             mycommand.Parameters.AddWithValue("@JobDesc", Convert.ToString(Session["JobDesc"]));
                             mycommand.Parameters.AddWithValue("@JobID", Request.QueryString["JobID"].ToString());
                             mycommand.Parameters.AddWithValue("@CanID", txtCandidate.Text.Trim());
-                            int SavedJob = mycommand.ExecuteNonQuery();
-                            if (SavedJob == 1)
+                            int rowsSaved = mycommand.ExecuteNonQuery();
+                            if (rowsSaved == 1)
                             {
                                 lblMsg.Text = "Job Saved Successfully";
                             }
